@@ -23,11 +23,8 @@ public class Selector : MonoBehaviour
         _render.enabled = true;
     }
 
-    /// <summary>
-    /// Sets the renderer enabled, same as Init.
-    /// </summary>
     public void Hide()
     {
-        _render.enabled = true;
+        _render.enabled = false;
     }
 }
