@@ -18,7 +18,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object o) => o is Object other ? this == other : o == null && Dead(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
         internal Object Clone() => (Object)MemberwiseClone();
 
         public static void Destroy(Object o)

@@ -43,7 +43,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        WindowsPlayer, LinuxPlayer, WebGLPlayer
+        LinuxPlayer, WebGLPlayer
     }
 
     public static class Application
