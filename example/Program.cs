@@ -20,13 +20,14 @@ public static class Program
         }
     }
 
-    /// <summary>Registers the scenes in build order and loads one.</summary>
+    /// <summary>Registers the scenes in build order, loads one and shows its first frame.</summary>
     public static void Start(string scene)
     {
         Engine.Reset();
         Engine.RegisterScene("MainMenu", Scenes.Menu);
         Engine.RegisterScene("Lvl2 1", Scenes.Level);
         SceneManager.LoadScene(scene);
+        Engine.Step();
         Engine.Step();
     }
 

@@ -128,8 +128,8 @@ public class MenuTests : Game
     {
         Start("MainMenu", "wait 0.1");
         Assert.True(Find("QuitButton").activeSelf);
-        Program.Start("MainMenu");
         Engine.SetPlatform(RuntimePlatform.WebGLPlayer);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
         Do("wait 0.1");
         Assert.False(Find("QuitButton").activeSelf);
     }
