@@ -1,5 +1,5 @@
 // Stand-in for the audio package FMOD (FMOD.Studio, FMODUnity): no sound is made; events and buses
-// keep the state that the calls set, and what a listener would hear is printed.
+// print what a listener would hear; buses keep their volume, mute and pause.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,28 +14,14 @@ namespace FMOD.Studio
     public class EventInstance
     {
         public readonly string path;
-        public bool playing { get; private set; }
-        public readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 
         internal EventInstance(string path) => this.path = path;
 
-        public void start()
-        {
-            playing = true;
-            Engine.Print("event " + path + " start");
-        }
+        public void start() => Engine.Print("event " + path + " start");
 
-        public void stop(STOP_MODE mode)
-        {
-            playing = false;
-            Engine.Print("event " + path + " stop " + mode);
-        }
+        public void stop(STOP_MODE mode) => Engine.Print("event " + path + " stop " + mode);
 
-        public void setParameterByName(string name, float value)
-        {
-            parameters[name] = value;
-            Engine.Print("event " + path + " " + name + " = " + value);
-        }
+        public void setParameterByName(string name, float value) => Engine.Print("event " + path + " " + name + " = " + value);
     }
 
     public class Bus
