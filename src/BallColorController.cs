@@ -30,6 +30,9 @@ public class BallColorController : MonoBehaviour {
 
             lvl = plantController.m_Lvl;
 
+            foreach (GameObject g in ballColor) {
+                g.SetActive(false);
+            }
             int count = 0;
             foreach (FlowerColors g in ActualNeeds.myColors) {
                 // Each colour fills qtty balls in a row, e.g. red 2 and blue 1 fill balls 0, 1 and

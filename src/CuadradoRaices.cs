@@ -151,6 +151,7 @@ public class CuadradoRaices : Nodo
             ((CuadradoRaices)m_Parent).RemoveChild((m_WhereIsParent + 2) % 4);            
         }
         UpdateGraphics();        
+        m_PlantsController.OnColorChange -= UpdateGraphics;
         m_PlantsController = null;
         // Unsubscribes before clearing m_Parent; the other order would throw.
         m_Parent.OnRemove -= RemoveRoot;

@@ -27,6 +27,7 @@ public class Manager : MonoBehaviour
 
     void Awake()
     {
+        m_Instance = this;
         tileBlinklist = new GameObject[3];
         // Plants are found once in Awake; plants added later are not counted for win or loss.
         m_plants = GameObject.FindGameObjectsWithTag("Plant");

@@ -157,6 +157,10 @@ public class LevelTests : Game
         AtLevelTwo();
         Assert.True(Find("Ball1").activeSelf);
         Assert.Equal(new Color(0, 0, 1), Get<SpriteRenderer>("Ball1").color);
+        Plant.ThirdLevelNeeds.myColors = new[] { new FlowerColors { color = new Color(1, 0, 0), qtty = 1 } };
+        Do("click 2 0", "wait 6");
+        Assert.Equal(3, Plant.m_Lvl);
+        Assert.False(Find("Ball1").activeSelf);
     }
 
     [Fact]
@@ -319,6 +323,14 @@ public class LevelTests : Game
         Assert.Equal(first, TransitionManager.instance);
         Do("button TransitionManager ChangeScene 0", "wait 1.6", "button TransitionManager ResetScene", "wait 1.6");
         Assert.Equal(3, Engine.log.Count(l => l == "scene MainMenu"));
+    }
+
+    [Fact]
+    public void AManagerAlreadyInTheSceneIsTheInstance()
+    {
+        Engine.Reset();
+        Manager placed = new GameObject("GameController").AddComponent<Manager>();
+        Assert.Equal(placed, Manager.Instance);
     }
 
     [Fact]
