@@ -326,14 +326,6 @@ public class LevelTests : Game
     }
 
     [Fact]
-    public void AManagerAlreadyInTheSceneIsTheInstance()
-    {
-        Engine.Reset();
-        Manager placed = new GameObject("GameController").AddComponent<Manager>();
-        Assert.Equal(placed, Manager.Instance);
-    }
-
-    [Fact]
     public void ClickingThePlantMakesItTheCurrentPlant()
     {
         Playing("click 2 3");

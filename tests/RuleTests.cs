@@ -34,6 +34,14 @@ public class RuleTests
     }
 
     [Fact]
+    public void AManagerAlreadyInTheSceneIsTheInstance()
+    {
+        Engine.Reset();
+        Manager placed = new GameObject("GameController").AddComponent<Manager>();
+        Assert.Equal(placed, Manager.Instance);
+    }
+
+    [Fact]
     public void PlantLevelsUpAtItsNeedAndNotBelow()
     {
         Assert.True(new FlowerNeeds { alimentNeed = 3, alimentHave = 3 }.CanLevelUp());
