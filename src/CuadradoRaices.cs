@@ -51,9 +51,9 @@ public class CuadradoRaices : Nodo
     {
         // Our own collider is turned off during the raycasts so they do not hit this tile.
         m_Collider2D.enabled = false;
-        RaycastHit2D rightHit = 
+        RaycastHit2D upHit = 
             Physics2D.Raycast( entries[0].position,Vector2.up, distanceToDetectArround );
-        if(rightHit.collider != null) { objectsArround[0] = rightHit.collider.GetComponent<Nodo>(); }
+        if(upHit.collider != null) { objectsArround[0] = upHit.collider.GetComponent<Nodo>(); }
         else { objectsArround[0] = null; }
 
         RaycastHit2D leftHit =
@@ -61,14 +61,14 @@ public class CuadradoRaices : Nodo
         if (leftHit.collider != null) { objectsArround[1] = leftHit.collider.GetComponent<Nodo>(); }
         else { objectsArround[1] = null; }
 
-        RaycastHit2D upHit =
+        RaycastHit2D downHit =
             Physics2D.Raycast(entries[2].position, Vector2.down, distanceToDetectArround);
-        if (upHit.collider != null) { objectsArround[2] = upHit.collider.GetComponent<Nodo>(); }
+        if (downHit.collider != null) { objectsArround[2] = downHit.collider.GetComponent<Nodo>(); }
         else { objectsArround[2] = null; }
 
-        RaycastHit2D downHit =
+        RaycastHit2D rightHit =
             Physics2D.Raycast(entries[3].position, Vector2.right, distanceToDetectArround);
-        if (downHit.collider != null) { objectsArround[3] = downHit.collider.GetComponent<Nodo>(); }
+        if (rightHit.collider != null) { objectsArround[3] = rightHit.collider.GetComponent<Nodo>(); }
         else { objectsArround[3] = null; }
         m_Collider2D.enabled = true;
 
