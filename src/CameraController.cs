@@ -78,9 +78,6 @@ public class CameraController : MonoBehaviour
                 // Offset is measured from the drag start, not per frame, so it does not add up; it
                 // is scaled by field of view so zoomed-out views pan further.
                 Vector3 move = (panOrigin - panDifference) * panSpeed * Camera.main.fieldOfView;
-                Vector3 pos = lastCamSite + move;
-                pos.z = Camera.main.transform.position.z;
-                // Sets lastCamSite + move directly, so the z of pos is not used here.
                 Camera.main.transform.position = lastCamSite + move;
 
             }

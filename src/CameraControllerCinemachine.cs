@@ -79,10 +79,6 @@ public class CameraControllerCinemachine : MonoBehaviour
                 // Drag offset from the start, scaled by lens field of view, so wider views move
                 // further per pixel.
                 Vector3 move = (panOrigin - panDifference) * panSpeed * vCam.m_Lens.FieldOfView;
-                Vector3 pos = lastCamSite + move;
-                pos.z = transform.position.z;
-
-                // Assigns lastCamSite + move, so the adjusted z in pos is not used here.
                 transform.position = lastCamSite + move;
             }
 
