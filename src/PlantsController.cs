@@ -261,26 +261,16 @@ public class PlantsController : Nodo
     }
 
     /// <summary>
-    /// The weighted colour sums are computed but only the count increment and satisfaction check
-    /// take effect.
+    /// Counts one more supply of this colour, then checks whether the needs are met.
     /// </summary>
     internal void SupplyReached(Color color)
     {
-        float _confR = 0;
-        float _confG = 0;
-        float _confB = 0;
-        var numbColors = 0;
         foreach (var item in ConnectedToMe)
         {
             if (FlowerNeeds.CompareColors(item.color, color))
             {
                 item.qtty++;
             }
-
-            _confR += item.color.r * item.qtty;
-            _confG += item.color.g * item.qtty;
-            _confB += item.color.b * item.qtty;
-            numbColors += item.qtty;
         }
 
         needsSatisfied = CheckIfSatisfied();
