@@ -128,19 +128,19 @@ public class Manager : MonoBehaviour
 
     public void SetWin()
     {
-        // A local that hides the property; the level is won only if every plant has thisPlantWin.
-        bool win = true;
+        // The level is won only if every plant has thisPlantWin.
+        bool allPlantsWin = true;
         foreach (GameObject g in m_plants)
         {
             if (!g.GetComponent<PlantsController>().thisPlantWin)
             {
-                win = false;
+                allPlantsWin = false;
             }
         }
-        if (win)
+        if (allPlantsWin)
         {
             Debug.Log("you win");
-            this.win = true;
+            win = true;
             DestroyTileBlink();
             m_Selector.Hide();
             m_Selector.levelController.EndGame(true);
