@@ -7,7 +7,6 @@ namespace FMOD.Studio
 {
     public enum STOP_MODE
     {
-        ALLOWFADEOUT,
         IMMEDIATE
     }
 

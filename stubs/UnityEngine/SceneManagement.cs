@@ -4,7 +4,6 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name;
         public int buildIndex;
     }
 
@@ -23,6 +22,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex) => Engine.LoadScene(sceneBuildIndex);
 
-        public static Scene GetActiveScene() => new Scene { name = Engine.scenes[Engine.activeScene].name, buildIndex = Engine.activeScene };
+        public static Scene GetActiveScene() => new Scene { buildIndex = Engine.activeScene };
     }
 }
