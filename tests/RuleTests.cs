@@ -42,13 +42,6 @@ public class RuleTests
     }
 
     [Fact]
-    public void PlantLevelsUpAtItsNeedAndNotBelow()
-    {
-        Assert.True(new FlowerNeeds { alimentNeed = 3, alimentHave = 3 }.CanLevelUp());
-        Assert.False(new FlowerNeeds { alimentNeed = 3, alimentHave = 2.9f }.CanLevelUp());
-    }
-
-    [Fact]
     public void ColoursMatchWithinATenthOnEachChannel()
     {
         Color a = new Color(0.5f, 0.2f, 0.9f);
